@@ -27,7 +27,7 @@ namespace Velvotec
 		private System.Windows.Forms.ToolStripSeparator toolStripMenuItem2;
 		private System.Windows.Forms.ToolStripMenuItem aboutToolStripMenuItem;
 		private System.ComponentModel.IContainer components = null;
-		private System.Windows.Forms.Timer timer1;
+		internal System.Windows.Forms.Timer timer1;
 		private System.Windows.Forms.Button button1;
 		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem3;
 		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem4;
@@ -863,7 +863,7 @@ namespace Velvotec
 				{
 					foreach(Card object1 in player.CurrentHand)
 					{
-						if(object1.Suit == Card.SuitType.Clubs && object1.FaceValue == Card.CardType.Two)
+						if(object1.Suit == Card.Suits.Clubs && object1.FaceValue == Card.CardType.Two)
 						{
 							this.state = player.Number + 1;
 							return;
@@ -922,7 +922,7 @@ namespace Velvotec
 					// Seek for the Seven of Clubs ...
 					foreach(Card object1 in player.CurrentHand)
 					{
-						if(object1.Suit == Card.SuitType.Clubs && object1.FaceValue == Card.CardType.Seven)
+						if(object1.Suit == Card.Suits.Clubs && object1.FaceValue == Card.CardType.Seven)
 						{
 							state = player.Number + 1;
 							return;
@@ -979,7 +979,7 @@ namespace Velvotec
 		}
 		#endregion
 
-		private void exitToolStripMenuItem_Click(object sender, System.EventArgs e)
+		internal void exitToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
 			DialogResult answer = MessageBox.Show(db_CloseApp_A2.ToString(), db_CloseApp_A1.ToString(), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 			if (answer == DialogResult.Yes)
@@ -1272,7 +1272,7 @@ namespace Velvotec
 		{
 
 		}
-        private void toolStripMenuItem3_Click(object sender, EventArgs e)
+        internal void toolStripMenuItem3_Click(object sender, EventArgs e)
         {
             if (MessageBox.Show(db_Restart_A2.ToString(), db_Restart_A1.ToString(), MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
@@ -1628,8 +1628,8 @@ namespace Velvotec
             frm_ChangeBackground dlg = new frm_ChangeBackground();
             dlg.btnCancel.Text = db_Button_Cancel.ToString();
             dlg.btnOK.Text = db_Button_OK.ToString();
-            dlg.Text = db_ChangeAppearanceHeader.ToString();
-            dlg.label1.Text = db_SelectCardDeckText.ToString();
+            dlg.Text = db_ChangeBackgroundHeader.ToString();
+            dlg.label1.Text = db_SelectBackgroundText.ToString();
             dlg.ShowDialog(this);
             
             if (dlg.DialogResult == DialogResult.OK)
