@@ -33,6 +33,7 @@ namespace Velvotec
             Button button = new Button();
             button.SetBounds(12 + i * 112, 84, 104, 26);
             button.Text = text;
+            button.UseMnemonic = false;
             button.Click += click;
             Controls.Add(button);
             return button;
@@ -64,7 +65,7 @@ namespace Velvotec
         {
             Form1 form = Program.form1;
             if (MessageBox.Show(form.db_PlayerScore_ExitWoSave, form.db_PlayerScore_Exit_2, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
-                Application.Exit();
+                Environment.Exit(0); // Past Form1_Closing, which would offer to save
         }
     }
 }
