@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
@@ -19,6 +20,17 @@ namespace Velvotec.Tests
         private static readonly HashSet<Form> answered = new HashSet<Form>();
         private static Timer answering;
         private static readonly Stopwatch sinceStart = new Stopwatch();
+
+        // The test host reads no config of the game's: point the update check where its App.config does
+        static Game()
+        {
+            ExeConfigurationFileMap map = new ExeConfigurationFileMap();
+            map.ExeConfigFilename = typeof(Form1).Assembly.Location + ".config";
+            ClientSettingsSection section = (ClientSettingsSection)ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None)
+                .GetSection("applicationSettings/Velvotec.Properties.Settings");
+            string name = "Velvotec_VelvotecWebVersion_VelvotecNewVersion";
+            Properties.Settings.Default[name] = section.Settings.Get(name).Value.ValueXml.InnerText;
+        }
 
         // A new Form1 in a new folder, or in the folder of an earlier one
         public static Form1 New(Form1 sameFolder = null)
@@ -92,10 +104,19 @@ namespace Velvotec.Tests
                 foreach (Button button in All<Button>(dialog))
                     if (button.Text.Replace("&", "") == text)
                     {
-                        button.PerformClick();
+                        // Later, so that the dialogs that the click opens are answered too
+                        button.BeginInvoke(new MethodInvoker(button.PerformClick));
                         return true;
                     }
             return false;
+        }
+
+        // Selects the item of the dialog's list that has this text
+        public static bool Choose(Control dialog, string text)
+        {
+            foreach (ListViewItem item in All<ListView>(dialog)[0].Items)
+                item.Selected = item.Text == text;
+            return true;
         }
 
         public static bool Type(Control dialog, params string[] texts)
