@@ -7,22 +7,28 @@ namespace Velvotec.Tests
     public class RoundTests
     {
         [Fact]
-        public void Round1PlaysOutByClicksAndTheScoreTableLeadsToRound2()
+        public void FiveRoundsPlayOutByClicksWithTheirPenaltiesUpToTheQuabala()
         {
             Form1 form = Game.Start();
             Game.Answer(dialog => Game.Press(dialog, "Play Next Round", "OK"));
-            while (form.round == 1)
+            int[] leaders = new int[6];
+            while (form.round < 6)
                 if (form.state == 4)
                     Game.PlayForUser(form);
                 else
+                {
+                    if (form.players.All(player => player.CurrentHand.Count == 13))
+                        leaders[form.round] = form.state;
                     form.A1((int)TimerState.TIMEOUT);
-            // Thirteen tricks at ten points each
-            Assert.Equal(130, form.players.Sum(player => player.Score[0]));
-            Assert.All(form.players, player => Assert.Equal(player.Score[0], player.Score[6]));
-            Assert.Equal(new[] { "Score", "Round 2" }, Game.Seen.ToArray());
-            Assert.All(form.players, player => Assert.Equal(13, player.CurrentHand.Count));
-            // Round 2 is led by the seat with the fewest points of round 1
-            Assert.Equal(form.players.Min(player => player.Score[0]), form.players[form.state - 1].Score[0]);
+                }
+            // Ten a trick, ten a club, 25 a queen, 50 for the king of clubs and for the last trick
+            Assert.Equal(new[] { 130, 130, 100, 50, 50 }, Enumerable.Range(0, 5).Select(r => form.players.Sum(player => player.Score[r])).ToArray());
+            Assert.All(form.players, player => Assert.Equal(player.Score.Take(5).Sum(), player.Score[6]));
+            Assert.Equal(new[] { "Score", "Round 2", "Score", "Round 3", "Score", "Round 4", "Score", "Round 5", "Score", "Round 6" }, Game.Seen.ToArray());
+            // Rounds 2 to 5 are led by a seat with the fewest points of the round before
+            for (int r = 2; r < 6; r++)
+                Assert.Equal(form.players.Min(player => player.Score[r - 2]), form.players[leaders[r] - 1].Score[r - 2]);
+            Assert.True(form.desk is Desk61);
             Game.Close(form);
         }
 
