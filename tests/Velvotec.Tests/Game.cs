@@ -77,7 +77,7 @@ namespace Velvotec.Tests
             answering.Tick += delegate
             {
                 foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
-                    if (form != Program.form1 && form.Visible && !answered.Contains(form) && answer(form))
+                    if (!(form is Form1) && form.Visible && !answered.Contains(form) && answer(form))
                     {
                         answered.Add(form);
                         Seen.Add(form.Text);

@@ -44,7 +44,7 @@ namespace Velvotec.Tests
                 else
                 {
                     form.A2((int)TimerState.TIMEOUT);
-                    if (form.state == 4)
+                    if (form.state == 4 && form.round == 6)
                         Game.PlayForUser(form);
                 }
             Assert.Equal(new[] { "Velvotec - Round Score", "Warning", "Round 1" }, Game.Seen.ToArray());

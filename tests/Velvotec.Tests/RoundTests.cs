@@ -13,14 +13,14 @@ namespace Velvotec.Tests
             Game.Answer(dialog => Game.Press(dialog, "Play Next Round", "OK"));
             int[] leaders = new int[6];
             while (form.round < 6)
+            {
+                if (form.players.All(player => player.CurrentHand.Count == 13))
+                    leaders[form.round] = form.state;
                 if (form.state == 4)
                     Game.PlayForUser(form);
                 else
-                {
-                    if (form.players.All(player => player.CurrentHand.Count == 13))
-                        leaders[form.round] = form.state;
                     form.A1((int)TimerState.TIMEOUT);
-                }
+            }
             // Ten a trick, ten a club, 25 a queen, 50 for the king of clubs and for the last trick
             Assert.Equal(new[] { 130, 130, 100, 50, 50 }, Enumerable.Range(0, 5).Select(r => form.players.Sum(player => player.Score[r])).ToArray());
             Assert.All(form.players, player => Assert.Equal(player.Score.Take(5).Sum(), player.Score[6]));
