@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace Velvotec.Tests
@@ -29,6 +30,25 @@ namespace Velvotec.Tests
             for (int r = 2; r < 6; r++)
                 Assert.Equal(form.players.Min(player => player.Score[r - 2]), form.players[leaders[r] - 1].Score[r - 2]);
             Assert.True(form.desk is Desk61);
+            Game.Close(form);
+        }
+
+        [Fact]
+        public void RoundRulesAndTheScoreTableOpenFromTheMenu()
+        {
+            Form1 form = Game.Start();
+            form.players[2].Score[0] = form.players[2].Score[6] = 10;
+            string[] rows = null;
+            Game.Answer(dialog =>
+            {
+                foreach (ListView table in Game.All<ListView>(dialog))
+                    rows = table.Items.Cast<ListViewItem>().Select(row => string.Join(",", row.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(cell => cell.Text))).ToArray();
+                return Game.Press(dialog, "OK");
+            });
+            Game.Call(form, "toolStripMenuItem4_Click");
+            Game.Call(form, "scoreToolStripMenuItem_Click");
+            Assert.Equal(new[] { "Round 1", "Current Game Score" }, Game.Seen.ToArray());
+            Assert.Equal(new[] { "Round 1,0,0,10,0", "Total:,0,0,10,0", ",First Place,First Place,Last Place,First Place" }, rows);
             Game.Close(form);
         }
 
