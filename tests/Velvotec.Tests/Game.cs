@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -16,7 +17,6 @@ namespace Velvotec.Tests
     static class Game
     {
         public static readonly List<string> Seen = new List<string>(); // The titles of the dialogs answered
-        private static Func<Form, bool> answer;
         private static readonly HashSet<Form> answered = new HashSet<Form>();
         private static Timer answering;
         private static readonly Stopwatch sinceStart = new Stopwatch();
@@ -50,7 +50,7 @@ namespace Velvotec.Tests
             return form;
         }
 
-        // Shows the form, which runs the start (Form1_Shown); name answers the name prompt
+        // Shows the form, which runs the start (Form1_Shown), and waits until the cards are dealt
         public static Form1 Start(Form1 form, Func<Form, bool> answers = null)
         {
             Answer(answers ?? (dialog => Press(dialog, "OK", "No")));
@@ -60,6 +60,7 @@ namespace Velvotec.Tests
             return form;
         }
 
+        // The first start of a new player, Ann
         public static Form1 Start()
         {
             return Start(New(), dialog => dialog is frm_Name ? Type(dialog, "Ann") && Press(dialog, "OK") : Press(dialog, "OK", "No"));
@@ -68,7 +69,6 @@ namespace Velvotec.Tests
         // From now on each new dialog goes to this answer, which returns true once it has acted
         public static void Answer(Func<Form, bool> answer)
         {
-            Game.answer = answer;
             Seen.Clear();
             if (answering != null)
                 answering.Dispose();
@@ -76,7 +76,7 @@ namespace Velvotec.Tests
             answering.Interval = 30;
             answering.Tick += delegate
             {
-                foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
+                foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
                     if (!(form is Form1) && form.Visible && !answered.Contains(form) && answer(form))
                     {
                         answered.Add(form);
@@ -173,12 +173,6 @@ namespace Velvotec.Tests
             Answer(dialog => Press(dialog, "No"));
             form.Close();
             form.Dispose();
-        }
-
-        private static IEnumerable<Form> Cast(this FormCollection forms)
-        {
-            foreach (Form form in forms)
-                yield return form;
         }
     }
 }
