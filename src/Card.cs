@@ -44,7 +44,8 @@ namespace Velvotec
             if (faceUp)
                 drawingSurface.DrawString(ranks[(int)FaceValue] + symbols[(int)Suit], font,
                     Suit == Suits.Diamonds || Suit == Suits.Hearts ? Brushes.Red : Brushes.Black, location.X + 1, location.Y + 2);
-            drawingSurface.ResetTransform();
+            if (sideways)
+                drawingSurface.ResetTransform();
         }
     }
 }
