@@ -20,10 +20,14 @@ namespace Velvotec.Tests
         private static readonly HashSet<Form> answered = new HashSet<Form>();
         private static Timer answering;
         private static readonly Stopwatch sinceStart = new Stopwatch();
+        private static readonly string root = Path.Combine(Path.GetTempPath(), "velvotec-tests"); // The last run's folders
 
-        // The test host reads no config of the game's: point the update check where its App.config does
+        // Clears the last run's folders. The test host reads no config of the game's: point the update
+        // check where its App.config does
         static Game()
         {
+            if (Directory.Exists(root))
+                Directory.Delete(root, true);
             ExeConfigurationFileMap map = new ExeConfigurationFileMap();
             map.ExeConfigFilename = typeof(Form1).Assembly.Location + ".config";
             ClientSettingsSection section = (ClientSettingsSection)ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None)
@@ -38,7 +42,7 @@ namespace Velvotec.Tests
             Form1 form = new Form1();
             if (sameFolder == null)
             {
-                string dir = Path.Combine(Path.GetTempPath(), "velvotec-" + Guid.NewGuid().ToString("N"));
+                string dir = Path.Combine(root, Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(Path.Combine(dir, "Lang"));
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lang", "English.ini"), Path.Combine(dir, "Lang", "English.ini"));
                 form._AppLocation = form._AllUsersFolder = dir;
