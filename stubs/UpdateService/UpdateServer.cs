@@ -4,6 +4,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Security;
 using System.Text;
 using System.Threading;
 
@@ -53,7 +54,7 @@ namespace UpdateService
             {
                 byte[] body = Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?>"
                     + "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>"
-                    + "<CheckVersionResponse xmlns=\"http://tempuri.org/\"><CheckVersionResult>" + SecurityElementEscape(latest)
+                    + "<CheckVersionResponse xmlns=\"http://tempuri.org/\"><CheckVersionResult>" + SecurityElement.Escape(latest)
                     + "</CheckVersionResult></CheckVersionResponse></soap:Body></soap:Envelope>");
                 response.ContentType = "text/xml; charset=utf-8";
                 response.OutputStream.Write(body, 0, body.Length);
@@ -61,11 +62,6 @@ namespace UpdateService
             else
                 response.StatusCode = 404;
             response.Close();
-        }
-
-        private static string SecurityElementEscape(string text)
-        {
-            return System.Security.SecurityElement.Escape(text);
         }
 
         static void Main(string[] args)
