@@ -1244,7 +1244,7 @@ namespace Velvotec
                 string version = Application.ProductVersion.ToString();
                 VelvotecNewVersion version_check = new VelvotecNewVersion();
                 string check_version = version_check.CheckVersion(version, machineName).ToString();
-                if (Convert.ToInt32(check_version.Replace(".", "")) > Convert.ToInt32(version.Replace(".", "")))
+                if (new Version(check_version) > new Version(version))
                 {
                     if (MessageBox.Show(Program.form1.db_Upgrade_NewVersion, "Velvotec", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                     {
@@ -1700,24 +1700,31 @@ namespace Velvotec
             string machineName = Environment.MachineName.ToString();
             string os = Environment.OSVersion.ToString();
             string version = Application.ProductVersion.ToString();
-            VelvotecNewVersion version_check = new VelvotecNewVersion();
-            string check_version = version_check.CheckVersion(version, machineName).ToString();
-            if (Convert.ToInt32(check_version.Replace(".", "")) > Convert.ToInt32(version.Replace(".", "")))
+            try
             {
-                if (MessageBox.Show(db_Upgrade_NewVersion, "Velvotec", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
+                VelvotecNewVersion version_check = new VelvotecNewVersion();
+                string check_version = version_check.CheckVersion(version, machineName).ToString();
+                if (new Version(check_version) > new Version(version))
                 {
-                    try
+                    if (MessageBox.Show(db_Upgrade_NewVersion, "Velvotec", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                     {
-                        System.Diagnostics.Process.Start("http://www.cardgame.example/dl.aspx");
-                    }
-                    catch
-                    {
+                        try
+                        {
+                            System.Diagnostics.Process.Start("http://www.cardgame.example/dl.aspx");
+                        }
+                        catch
+                        {
+                        }
                     }
                 }
+                else
+                {
+                    MessageBox.Show(db_Upgrade_CurrentVersion, "Velvotec");
+                }
             }
-            else
+            catch (Exception ex)
             {
-                MessageBox.Show(db_Upgrade_CurrentVersion, "Velvotec");
+                MessageBox.Show(ex.Message, "Velvotec");
             }
         }
 

@@ -7,7 +7,7 @@ namespace Velvotec.Tests
     public class UpdateTests
     {
         [Fact]
-        public void CheckForUpdatesAsksToUpgradeOnlyWhenTheServiceHasANewerVersion()
+        public void CheckForUpdatesAsksToUpgradeOnlyWhenTheServiceHasANewerVersionAndSurvivesItsAbsence()
         {
             Game.AfterStartupCheck();
             Form1 form = Game.New();
@@ -30,6 +30,10 @@ namespace Velvotec.Tests
                     server.Stop();
                 }
             }
+            // With the service gone, the check says why it failed, and the game goes on
+            Game.Answer(dialog => Game.Press(dialog, "OK"));
+            Game.Call(form, "checkForUpdatesToolStripMenuItem_Click");
+            Assert.Equal(new[] { "Velvotec" }, Game.Seen.ToArray());
         }
     }
 }
