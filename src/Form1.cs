@@ -467,7 +467,7 @@ namespace Velvotec
 		{
 			currentPlayer = 3;
 			Card card = null;
-			card = players[2].GetCardForRound(6, desk);
+			card = players[2].GetCardForRound(round, desk);
 			if(card != null)
 			{
 				// Erase the player's hands

@@ -133,17 +133,18 @@ namespace Velvotec.Tests
         [Fact]
         public void TheComputerPlaysOnlyCardsTheDeskAllows()
         {
-            Player player = new Player(new Point(15, 220), "", 5000, null, Player.playerType.computer);
-            player.GetHands()[0].Add(C(Card.Suits.Spades, Card.CardType.Ace));
-            player.GetHands()[0].Add(C(Card.Suits.Hearts, Card.CardType.Six));
-            player.GetHands()[0].Add(C(Card.Suits.Hearts, Card.CardType.Queen));
             Form1 form = Trick(1, 0, C(Card.Suits.Hearts, Card.CardType.Ten), C(Card.Suits.Hearts, Card.CardType.Two),
                 C(Card.Suits.Hearts, Card.CardType.Three), C(Card.Suits.Hearts, Card.CardType.Four));
             form.desk.PutCard(form.players[0], C(Card.Suits.Hearts, Card.CardType.Ten));
-            // Following hearts, it stays under the ten; Z3 asks with round 6 in every round
-            Assert.Equal(Card.CardType.Six, player.GetCardForRound(1, form.desk).FaceValue);
-            Assert.Equal(Card.Suits.Hearts, player.GetCardForRound(6, form.desk).Suit);
-            Assert.Same(player.GetSelected(), player.GetCardForRound(6, form.desk));
+            Player player = form.players[2];
+            player.GetHands()[0].Add(C(Card.Suits.Hearts, Card.CardType.Queen));
+            player.GetHands()[0].Add(C(Card.Suits.Hearts, Card.CardType.Six));
+            player.GetHands()[0].Add(C(Card.Suits.Spades, Card.CardType.Ace));
+            // Seat 2 follows hearts by the round's own rules, staying under the ten
+            form.state = 3;
+            form.A1((int)TimerState.TIMEOUT);
+            Assert.Equal(Card.CardType.Six, form.desk.GetCard(2).FaceValue);
+            Assert.DoesNotContain(form.desk.GetCard(2), player.CurrentHand.cards);
             // On the Quabala's desk with no seven out, only a seven may be laid
             Assert.Null(player.GetCardForRound(6, new Desk61()));
         }
