@@ -994,10 +994,12 @@ namespace Velvotec
 				Stream stream = new FileStream(_AppLocation + "\\" + players[3].name + ".dat", FileMode.Create, FileAccess.Write, FileShare.None);
 				formatter.Serialize(stream, objArray);
 				stream.Close();
+				this.Closing -= new System.ComponentModel.CancelEventHandler(this.Form1_Closing); // Answered already
 				Application.Exit();
 			}
 			else if (answer == DialogResult.No)
 			{
+				this.Closing -= new System.ComponentModel.CancelEventHandler(this.Form1_Closing); // Answered already
 				Application.Exit();
 			}
 			else if (answer == DialogResult.Cancel)
