@@ -1121,12 +1121,8 @@ namespace Velvotec
 							drawingSurface.DrawString(db_PassMessage.ToString(), Msgfont, new SolidBrush(Color.Red), (float)players[x].location.X, players[x].location.Y-drawingSurface.MeasureString(db_PassMessage.ToString(), Msgfont).Height - 5);
 							break;
 					}
-					if (pass[0] == true) players[0].Score[5]++;	// Hearts
-					if (pass[1] == true) players[1].Score[5]++;
-					if (pass[2] == true) players[2].Score[5]++;
-					if (pass[0] == true) players[0].Score[6]++;	// Quabala
-					if (pass[1] == true) players[1].Score[6]++;
-					if (pass[2] == true) players[2].Score[6]++;
+					players[x].Score[5]++;	// The Quabala
+					players[x].Score[6]++;	// The total
 					pass[x] = false;
 					passcount++;
 				}
