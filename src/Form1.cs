@@ -1112,13 +1112,13 @@ namespace Velvotec
 					switch(x)
 					{
 						case 0:
-							drawingSurface.DrawString(db_PassMessage.ToString(), Msgfont, new SolidBrush(Color.Red), (float)players[x].location.X, players[x].location.Y-drawingSurface.MeasureString(db_PassMessage.ToString(), Msgfont).Height - 5);
+							drawingSurface.DrawString(db_PassMessage.ToString(), Msgfont, Brushes.Red, (float)players[x].location.X, players[x].location.Y-drawingSurface.MeasureString(db_PassMessage.ToString(), Msgfont).Height - 5);
 							break;
 						case 1:
-							drawingSurface.DrawString(db_PassMessage.ToString(), Msgfont, new SolidBrush(Color.Red), players[x].location.X-drawingSurface.MeasureString(db_PassMessage.ToString(), Msgfont).Width - 10 , (float)players[x].location.Y);
+							drawingSurface.DrawString(db_PassMessage.ToString(), Msgfont, Brushes.Red, players[x].location.X-drawingSurface.MeasureString(db_PassMessage.ToString(), Msgfont).Width - 10 , (float)players[x].location.Y);
 							break;
 						case 2:
-							drawingSurface.DrawString(db_PassMessage.ToString(), Msgfont, new SolidBrush(Color.Red), (float)players[x].location.X, players[x].location.Y-drawingSurface.MeasureString(db_PassMessage.ToString(), Msgfont).Height - 5);
+							drawingSurface.DrawString(db_PassMessage.ToString(), Msgfont, Brushes.Red, (float)players[x].location.X, players[x].location.Y-drawingSurface.MeasureString(db_PassMessage.ToString(), Msgfont).Height - 5);
 							break;
 					}
 					players[x].Score[5]++;	// The Quabala
@@ -1127,6 +1127,7 @@ namespace Velvotec
 					passcount++;
 				}
 			}
+			Msgfont.Dispose();
 			if (passcount > 75)
 				passcount = 0;
 			if (desk != null) 
