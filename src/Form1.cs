@@ -1230,6 +1230,7 @@ namespace Velvotec
 				StartRound(1);
 			}
 			System.Threading.Thread th1 = new Thread(th1proc);
+            th1.IsBackground = true; // Ends with the game
             th1.Start();
 		}
 
