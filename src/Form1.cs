@@ -286,7 +286,7 @@ namespace Velvotec
 			// 
 			this.BackgroundToolStripMenuItem.Name = "BackgroundToolStripMenuItem";
 			resources.ApplyResources(this.BackgroundToolStripMenuItem, "BackgroundToolStripMenuItem");
-			this.BackgroundToolStripMenuItem.Click += new System.EventHandler(this.ssssssssToolStripMenuItem_Click);
+			this.BackgroundToolStripMenuItem.Click += new System.EventHandler(this.BackgroundToolStripMenuItem_Click);
 			// 
 			// changeAppearanceToolStripMenuItem
 			// 
@@ -1623,7 +1623,7 @@ namespace Velvotec
             
         }
 
-        private void ssssssssToolStripMenuItem_Click(object sender, EventArgs e)
+        private void BackgroundToolStripMenuItem_Click(object sender, EventArgs e)
         {
             frm_ChangeBackground dlg = new frm_ChangeBackground();
             dlg.btnCancel.Text = db_Button_Cancel.ToString();

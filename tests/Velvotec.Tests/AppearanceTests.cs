@@ -18,7 +18,7 @@ namespace Velvotec.Tests
                     listed = Game.All<ListView>(dialog)[0].Items.Cast<ListViewItem>().Select(item => item.Text).ToArray();
                     return Game.Choose(dialog, choice) && Game.Press(dialog, "OK");
                 });
-                Game.Call(form, "ssssssssToolStripMenuItem_Click");
+                Game.Call(form, "BackgroundToolStripMenuItem_Click");
                 Assert.Equal(new[] { "Choose Background" }, Game.Seen.ToArray());
                 Assert.Equal(choice == "Blank", form.BackgroundImage == null);
             }
