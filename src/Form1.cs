@@ -29,8 +29,8 @@ namespace Velvotec
 		private System.ComponentModel.IContainer components = null;
 		internal System.Windows.Forms.Timer timer1;
 		private System.Windows.Forms.Button button1;
-		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem3;
-		private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem4;
+		private System.Windows.Forms.ToolStripMenuItem newGameToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem roundRulesToolStripMenuItem;
 		private System.Windows.Forms.ToolStripSeparator toolStripMenuItem5;
 		private System.Windows.Forms.ToolStripSeparator toolStripMenuItem6;
 		private System.Windows.Forms.ToolStripMenuItem changeAppearanceToolStripMenuItem;
@@ -171,12 +171,12 @@ namespace Velvotec
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form1));
 			this.menuStrip1 = new System.Windows.Forms.MenuStrip();
 			this.fileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.toolStripMenuItem3 = new System.Windows.Forms.ToolStripMenuItem();
+			this.newGameToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.playQuabalaToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.saveGameToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.loadGameToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripMenuItem5 = new System.Windows.Forms.ToolStripSeparator();
-			this.toolStripMenuItem4 = new System.Windows.Forms.ToolStripMenuItem();
+			this.roundRulesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.scoreToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripMenuItem6 = new System.Windows.Forms.ToolStripSeparator();
 			this.optionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -212,12 +212,12 @@ namespace Velvotec
 			// fileToolStripMenuItem
 			// 
 			this.fileToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-				this.toolStripMenuItem3,
+				this.newGameToolStripMenuItem,
 				this.playQuabalaToolStripMenuItem,
 				this.saveGameToolStripMenuItem,
 				this.loadGameToolStripMenuItem,
 				this.toolStripMenuItem5,
-				this.toolStripMenuItem4,
+				this.roundRulesToolStripMenuItem,
 				this.scoreToolStripMenuItem,
 				this.toolStripMenuItem6,
 				this.optionsToolStripMenuItem,
@@ -230,11 +230,11 @@ namespace Velvotec
 			this.fileToolStripMenuItem.Name = "fileToolStripMenuItem";
 			resources.ApplyResources(this.fileToolStripMenuItem, "fileToolStripMenuItem");
 			// 
-			// toolStripMenuItem3
+			// newGameToolStripMenuItem
 			// 
-			this.toolStripMenuItem3.Name = "toolStripMenuItem3";
-			resources.ApplyResources(this.toolStripMenuItem3, "toolStripMenuItem3");
-			this.toolStripMenuItem3.Click += new System.EventHandler(this.toolStripMenuItem3_Click);
+			this.newGameToolStripMenuItem.Name = "newGameToolStripMenuItem";
+			resources.ApplyResources(this.newGameToolStripMenuItem, "newGameToolStripMenuItem");
+			this.newGameToolStripMenuItem.Click += new System.EventHandler(this.newGameToolStripMenuItem_Click);
 			// 
 			// playQuabalaToolStripMenuItem
 			// 
@@ -259,11 +259,11 @@ namespace Velvotec
 			this.toolStripMenuItem5.Name = "toolStripMenuItem5";
 			resources.ApplyResources(this.toolStripMenuItem5, "toolStripMenuItem5");
 			// 
-			// toolStripMenuItem4
+			// roundRulesToolStripMenuItem
 			// 
-			this.toolStripMenuItem4.Name = "toolStripMenuItem4";
-			resources.ApplyResources(this.toolStripMenuItem4, "toolStripMenuItem4");
-			this.toolStripMenuItem4.Click += new System.EventHandler(this.toolStripMenuItem4_Click);
+			this.roundRulesToolStripMenuItem.Name = "roundRulesToolStripMenuItem";
+			resources.ApplyResources(this.roundRulesToolStripMenuItem, "roundRulesToolStripMenuItem");
+			this.roundRulesToolStripMenuItem.Click += new System.EventHandler(this.roundRulesToolStripMenuItem_Click);
 			// 
 			// scoreToolStripMenuItem
 			// 
@@ -1272,7 +1272,7 @@ namespace Velvotec
 		{
 
 		}
-        internal void toolStripMenuItem3_Click(object sender, EventArgs e)
+        internal void newGameToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (MessageBox.Show(db_Restart_A2.ToString(), db_Restart_A1.ToString(), MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
@@ -1338,7 +1338,7 @@ namespace Velvotec
         }
         #endregion
         #region Menu Item Events
-        private void toolStripMenuItem4_Click(object sender, EventArgs e)
+        private void roundRulesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Form2 Dlg = new Form2();
             switch (round)
@@ -1439,9 +1439,9 @@ namespace Velvotec
                     fileToolStripMenuItem.Text = myIni.IniReadValue("Menu", "A0");
                     helpToolStripMenuItem.Text = myIni.IniReadValue("Menu", "A1");
 
-                    toolStripMenuItem3.Text = myIni.IniReadValue("A0", "B1");
+                    newGameToolStripMenuItem.Text = myIni.IniReadValue("A0", "B1");
                     playQuabalaToolStripMenuItem.Text = myIni.IniReadValue("A0", "B2");
-                    toolStripMenuItem4.Text = myIni.IniReadValue("A0", "B3");
+                    roundRulesToolStripMenuItem.Text = myIni.IniReadValue("A0", "B3");
                     scoreToolStripMenuItem.Text = myIni.IniReadValue("A0", "B4");
                     optionsToolStripMenuItem.Text = myIni.IniReadValue("A0", "B5");
                     changeAppearanceToolStripMenuItem.Text = myIni.IniReadValue("A0", "B6");

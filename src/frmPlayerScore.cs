@@ -51,7 +51,7 @@ namespace Velvotec
 
         private void NewGame(object sender, EventArgs e)
         {
-            Program.form1.toolStripMenuItem3_Click(sender, e);
+            Program.form1.newGameToolStripMenuItem_Click(sender, e);
             if (Program.form1.round == 1)
                 Close();
         }

@@ -45,7 +45,7 @@ namespace Velvotec.Tests
                     rows = table.Items.Cast<ListViewItem>().Select(row => string.Join(",", row.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(cell => cell.Text))).ToArray();
                 return Game.Press(dialog, "OK");
             });
-            Game.Call(form, "toolStripMenuItem4_Click");
+            Game.Call(form, "roundRulesToolStripMenuItem_Click");
             Game.Call(form, "scoreToolStripMenuItem_Click");
             Assert.Equal(new[] { "Round 1", "Current Game Score" }, Game.Seen.ToArray());
             Assert.Equal(new[] { "Round 1,0,0,10,0", "Total:,0,0,10,0", ",First Place,First Place,Last Place,First Place" }, rows);

@@ -52,7 +52,7 @@ namespace Velvotec.Tests
             string saved = Deal(form);
             Game.Answer(dialog => Game.Press(dialog, "Yes", "OK"));
             Game.Call(form, "saveGameToolStripMenuItem_Click");
-            form.toolStripMenuItem3_Click(form, null);
+            form.newGameToolStripMenuItem_Click(form, null);
             Assert.NotEqual(saved, Deal(form));
             Game.Call(form, "loadGameToolStripMenuItem_Click");
             Assert.Equal(saved, Deal(form));
