@@ -861,9 +861,9 @@ namespace Velvotec
 			{
 				foreach (Player player in this.players)
 				{
-					foreach(Card object1 in player.CurrentHand)
+					foreach(Card card in player.CurrentHand)
 					{
-						if(object1.Suit == Card.Suits.Clubs && object1.FaceValue == Card.CardType.Two)
+						if(card.Suit == Card.Suits.Clubs && card.FaceValue == Card.CardType.Two)
 						{
 							this.state = player.Number + 1;
 							return;
@@ -900,9 +900,9 @@ namespace Velvotec
 					if(player.Score[round-2] <= playerScore)
 					{
 						// Search the hand of the player for a Seven
-						foreach(Card object1 in player.CurrentHand)
+						foreach(Card card in player.CurrentHand)
 						{
-							if(object1.FaceValue == Card.CardType.Seven)
+							if(card.FaceValue == Card.CardType.Seven)
 							{
 								lastPlayer = player.Number;
 								playerScore = player.Score[round-2];
@@ -920,9 +920,9 @@ namespace Velvotec
 				foreach(Player player in this.players)
 				{
 					// Seek for the Seven of Clubs ...
-					foreach(Card object1 in player.CurrentHand)
+					foreach(Card card in player.CurrentHand)
 					{
-						if(object1.Suit == Card.Suits.Clubs && object1.FaceValue == Card.CardType.Seven)
+						if(card.Suit == Card.Suits.Clubs && card.FaceValue == Card.CardType.Seven)
 						{
 							state = player.Number + 1;
 							return;
