@@ -72,8 +72,8 @@ namespace Velvotec
 		internal string NpcPlayer3 = "";
 		internal string PlayerName = "";
 		internal string _AppLocation = Application.StartupPath.ToString();
-		internal string _UserLocalDir = Application.CommonAppDataPath.ToString();
-		internal string _AllUsersFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+		internal string _CommonAppDataDir = Application.CommonAppDataPath.ToString();
+		internal string _UserAppDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 		internal string _ApplicationName = Application.ProductName.ToString();
 		bool flag_save = false;
 
@@ -1287,7 +1287,7 @@ namespace Velvotec
         #region Read/Write INI
         internal void ReadFromIni()
         {
-            string DIR = _AllUsersFolder.ToString() + "\\" + _ApplicationName.ToString();
+            string DIR = _UserAppDataFolder.ToString() + "\\" + _ApplicationName.ToString();
             IniFile myIni = new IniFile(DIR + "\\cards.ini");
             if (!Directory.Exists(DIR.ToString()))
             {
@@ -1313,7 +1313,7 @@ namespace Velvotec
 
         internal void WriteToIni()
         {
-            string DIR = _AllUsersFolder.ToString() + "\\" + _ApplicationName.ToString();
+            string DIR = _UserAppDataFolder.ToString() + "\\" + _ApplicationName.ToString();
             IniFile myIni = new IniFile(DIR + "\\cards.ini");
             if (!Directory.Exists(DIR.ToString()))
             {

@@ -45,10 +45,10 @@ namespace Velvotec.Tests
                 string dir = Path.Combine(root, Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(Path.Combine(dir, "Lang"));
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lang", "English.ini"), Path.Combine(dir, "Lang", "English.ini"));
-                form._AppLocation = form._AllUsersFolder = dir;
+                form._AppLocation = form._UserAppDataFolder = dir;
             }
             else
-                form._AppLocation = form._AllUsersFolder = sameFolder._AppLocation;
+                form._AppLocation = form._UserAppDataFolder = sameFolder._AppLocation;
             form.timer1.Interval = 1000000; // The tests take the timer's steps themselves
             Program.form1 = form;
             return form;

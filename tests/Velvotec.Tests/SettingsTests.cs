@@ -96,7 +96,7 @@ namespace Velvotec.Tests
             File.Delete(german);
             Form1 next = Game.Start(Game.New(form));
             Assert.Equal(new[] { "Error", "Round 1" }, Game.Seen.ToArray());
-            Assert.Equal("English", new IniFile(Path.Combine(form._AllUsersFolder, form._ApplicationName, "cards.ini")).IniReadValue("Language", "Default"));
+            Assert.Equal("English", new IniFile(Path.Combine(form._UserAppDataFolder, form._ApplicationName, "cards.ini")).IniReadValue("Language", "Default"));
             Game.Close(next);
         }
 

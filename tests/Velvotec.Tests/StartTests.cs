@@ -11,7 +11,7 @@ namespace Velvotec.Tests
             Form1 form = Game.Start();
             Assert.Equal(new[] { "Velvotec", "Round 1" }, Game.Seen.ToArray());
             Assert.Equal("Ann", form.players[3].name);
-            IniFile ini = new IniFile(Path.Combine(form._AllUsersFolder, form._ApplicationName, "cards.ini"));
+            IniFile ini = new IniFile(Path.Combine(form._UserAppDataFolder, form._ApplicationName, "cards.ini"));
             Assert.Equal("Ann", ini.IniReadValue("Players", "P3"));
             Assert.Equal("Joe", ini.IniReadValue("Players", "P0"));
             foreach (Player player in form.players)
