@@ -1229,12 +1229,12 @@ namespace Velvotec
 				round = 1;
 				StartRound(1);
 			}
-			System.Threading.Thread th1 = new Thread(th1proc);
-            th1.IsBackground = true; // Ends with the game
-            th1.Start();
+			Thread updateCheck = new Thread(CheckForUpdatesAfterStart);
+            updateCheck.IsBackground = true; // Ends with the game
+            updateCheck.Start();
 		}
 
-        private static void th1proc()
+        private static void CheckForUpdatesAfterStart()
         {
             try
             {
