@@ -660,7 +660,7 @@ namespace Velvotec
 			int rank = GetRank(4, score1, score2, score3, score4);
 
 			// Update gameScore
-			players[3].gameScore += SetTScore(rank, score4, totSum);
+			players[3].gameScore += GetPoints(rank, score4, totSum);
 
 			string message;
 			// Round Banner
@@ -687,7 +687,7 @@ namespace Velvotec
 
 			// Point check
 			#region PointCheck
-			int points = SetTScore(rank, score4, totSum);
+			int points = GetPoints(rank, score4, totSum);
 			if(points > 0)	// Won Round
 			{
 				score_message = db_PlayerScore_Gained.Replace("[points]", Convert.ToString(Math.Abs(points)));
@@ -1672,7 +1672,7 @@ namespace Velvotec
             var myIndex = Array.IndexOf(pls_values, pls[value - 1]) + 1;
             return myIndex;
         }
-        int SetTScore(int rank, int score, int TotalSum)
+        int GetPoints(int rank, int score, int TotalSum)
         {
             int result = 0;
             if (rank == 1)
