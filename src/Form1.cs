@@ -423,9 +423,7 @@ namespace Velvotec
 				{
 					if(player.Active)
 					{
-						Card card;
-						card = shoe.Next();
-						player.GetHands()[0].Add(card);
+						player.GetHands()[0].Add(shoe.Next());
 						this.Refresh();
 					}
 				}
@@ -625,9 +623,7 @@ namespace Velvotec
 				{
 					if(player.Active)
 					{
-						Card card;
-						card = shoe.Next();
-						player.GetHands()[0].Add(card);
+						player.GetHands()[0].Add(shoe.Next());
 						this.Refresh();
 					}
 				}
@@ -1240,7 +1236,6 @@ namespace Velvotec
             {
                 Thread.Sleep(3000);
                 string machineName = Environment.MachineName.ToString();
-                string os = Environment.OSVersion.ToString();
                 string version = Application.ProductVersion.ToString();
                 VelvotecNewVersion version_check = new VelvotecNewVersion();
                 string check_version = version_check.CheckVersion(version, machineName).ToString();
@@ -1669,8 +1664,7 @@ namespace Velvotec
             int[] pls = {pl1, pl2, pl3, pl4};
             int[] pls_values = { pl1, pl2, pl3, pl4};
             Array.Sort(pls_values);
-            var myIndex = Array.IndexOf(pls_values, pls[value - 1]) + 1;
-            return myIndex;
+            return Array.IndexOf(pls_values, pls[value - 1]) + 1;
         }
         int GetPoints(int rank, int score, int TotalSum)
         {
@@ -1698,7 +1692,6 @@ namespace Velvotec
         {
             Cursor.Current = Cursors.WaitCursor;
             string machineName = Environment.MachineName.ToString();
-            string os = Environment.OSVersion.ToString();
             string version = Application.ProductVersion.ToString();
             try
             {
