@@ -71,10 +71,10 @@ namespace Velvotec
 		internal string NpcPlayer2 = "";
 		internal string NpcPlayer3 = "";
 		internal string PlayerName = "";
-		internal string _AppLocation = Application.StartupPath.ToString();
-		internal string _CommonAppDataDir = Application.CommonAppDataPath.ToString();
+		internal string _AppLocation = Application.StartupPath;
+		internal string _CommonAppDataDir = Application.CommonAppDataPath;
 		internal string _UserAppDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-		internal string _ApplicationName = Application.ProductName.ToString();
+		internal string _ApplicationName = Application.ProductName;
 		bool flag_save = false;
 
 		#region Languages
@@ -695,7 +695,7 @@ namespace Velvotec
 			#endregion
 
 			// Show Player Score
-			frmPlayerScore dlg = new frmPlayerScore(message.ToString(), score_message, players[3].gameScore);
+			frmPlayerScore dlg = new frmPlayerScore(message, score_message, players[3].gameScore);
 			dlg.ShowDialog(this);
 		}
 
@@ -936,38 +936,38 @@ namespace Velvotec
 			switch(numround)
 			{
 				case 1:
-					Dlg.Text = db_Score_A3.ToString();
-					Dlg.SetInfo(db_Score_A3_Details.ToString());
+					Dlg.Text = db_Score_A3;
+					Dlg.SetInfo(db_Score_A3_Details);
 					Dlg.ShowDialog(this);
 					A1((int)TimerState.START);
 					break;
 				case 2:
-					Dlg.Text = db_Score_A4.ToString();
-					Dlg.SetInfo(db_Score_A4_Details.ToString());
+					Dlg.Text = db_Score_A4;
+					Dlg.SetInfo(db_Score_A4_Details);
 					Dlg.ShowDialog(this);
 					A1((int)TimerState.START);
 					break;
 				case 3:
-					Dlg.Text = db_Score_A5.ToString();
-					Dlg.SetInfo(db_Score_A5_Details.ToString());
+					Dlg.Text = db_Score_A5;
+					Dlg.SetInfo(db_Score_A5_Details);
 					Dlg.ShowDialog(this);
 					A1((int)TimerState.START);
 					break;
 				case 4:
-					Dlg.Text = db_Score_A6.ToString();
-					Dlg.SetInfo(db_Score_A6_Details.ToString());
+					Dlg.Text = db_Score_A6;
+					Dlg.SetInfo(db_Score_A6_Details);
 					Dlg.ShowDialog(this);
 					A1((int)TimerState.START);
 					break;
 				case 5:
-					Dlg.Text = db_Score_A7.ToString();
-					Dlg.SetInfo(db_Score_A7_Details.ToString());
+					Dlg.Text = db_Score_A7;
+					Dlg.SetInfo(db_Score_A7_Details);
 					Dlg.ShowDialog(this);
 					A1((int)TimerState.START);
 					break;
 				case 6:
-					Dlg.Text = db_Score_A8.ToString();
-					Dlg.SetInfo(db_Score_A8_Details.ToString());
+					Dlg.Text = db_Score_A8;
+					Dlg.SetInfo(db_Score_A8_Details);
 					Dlg.ShowDialog(this);
 					A2((int)TimerState.START);
 					break;
@@ -977,7 +977,7 @@ namespace Velvotec
 
 		internal void exitToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			DialogResult answer = MessageBox.Show(db_CloseApp_A2.ToString(), db_CloseApp_A1.ToString(), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+			DialogResult answer = MessageBox.Show(db_CloseApp_A2, db_CloseApp_A1, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 			if (answer == DialogResult.Yes)
 			{
 				ArrayList objArray = new ArrayList();
@@ -1043,14 +1043,14 @@ namespace Velvotec
 		private void optionsToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
 			frm_Options settingsDlg = new frm_Options();
-			settingsDlg.btnCancel.Text = db_Button_Cancel.ToString();
-			settingsDlg.btnOK.Text = db_Button_OK.ToString();
-			settingsDlg.Text = db_Options_A1.ToString();
-			settingsDlg.groupBox1.Text = db_Options_A2.ToString();
-			settingsDlg.radioButton1.Text = db_Options_A3.ToString();
-			settingsDlg.radioButton2.Text = db_Options_A4.ToString();
-			settingsDlg.radioButton3.Text = db_Options_A5.ToString();
-			settingsDlg.groupBox2.Text = db_Options_A6.ToString();
+			settingsDlg.btnCancel.Text = db_Button_Cancel;
+			settingsDlg.btnOK.Text = db_Button_OK;
+			settingsDlg.Text = db_Options_A1;
+			settingsDlg.groupBox1.Text = db_Options_A2;
+			settingsDlg.radioButton1.Text = db_Options_A3;
+			settingsDlg.radioButton2.Text = db_Options_A4;
+			settingsDlg.radioButton3.Text = db_Options_A5;
+			settingsDlg.groupBox2.Text = db_Options_A6;
 			settingsDlg.ShowDialog(this);
 		}
 
@@ -1070,7 +1070,7 @@ namespace Velvotec
 
 		private void Form1_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			DialogResult answer = MessageBox.Show(db_CloseApp_A2.ToString(), db_CloseApp_A1.ToString(), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+			DialogResult answer = MessageBox.Show(db_CloseApp_A2, db_CloseApp_A1, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 			if (answer == DialogResult.Yes)
 			{
 				ArrayList objArray = new ArrayList();
@@ -1108,13 +1108,13 @@ namespace Velvotec
 					switch(x)
 					{
 						case 0:
-							drawingSurface.DrawString(db_PassMessage.ToString(), Msgfont, Brushes.Red, (float)players[x].location.X, players[x].location.Y-drawingSurface.MeasureString(db_PassMessage.ToString(), Msgfont).Height - 5);
+							drawingSurface.DrawString(db_PassMessage, Msgfont, Brushes.Red, players[x].location.X, players[x].location.Y-drawingSurface.MeasureString(db_PassMessage, Msgfont).Height - 5);
 							break;
 						case 1:
-							drawingSurface.DrawString(db_PassMessage.ToString(), Msgfont, Brushes.Red, players[x].location.X-drawingSurface.MeasureString(db_PassMessage.ToString(), Msgfont).Width - 10 , (float)players[x].location.Y);
+							drawingSurface.DrawString(db_PassMessage, Msgfont, Brushes.Red, players[x].location.X-drawingSurface.MeasureString(db_PassMessage, Msgfont).Width - 10 , players[x].location.Y);
 							break;
 						case 2:
-							drawingSurface.DrawString(db_PassMessage.ToString(), Msgfont, Brushes.Red, (float)players[x].location.X, players[x].location.Y-drawingSurface.MeasureString(db_PassMessage.ToString(), Msgfont).Height - 5);
+							drawingSurface.DrawString(db_PassMessage, Msgfont, Brushes.Red, players[x].location.X, players[x].location.Y-drawingSurface.MeasureString(db_PassMessage, Msgfont).Height - 5);
 							break;
 					}
 					players[x].Score[5]++;	// The Quabala
@@ -1185,16 +1185,16 @@ namespace Velvotec
 			if (players[3].name.Length < 1)
 			{
 				frm_Name dlg = new frm_Name(0);
-				dlg.Text = db_Name_A1.ToString();
-				dlg.label1.Text = db_Name_A2.ToString();
-				dlg.btnQuit.Text = db_Button_Quit.ToString();
-				dlg.btnOK.Text = db_Button_OK.ToString();
+				dlg.Text = db_Name_A1;
+				dlg.label1.Text = db_Name_A2;
+				dlg.btnQuit.Text = db_Button_Quit;
+				dlg.btnOK.Text = db_Button_OK;
 				dlg.ShowDialog(this);
 			}
 			WriteToIni();
 			if (File.Exists(_AppLocation + "\\" + players[3].name + ".dat"))
 			{
-				DialogResult answer = MessageBox.Show(db_LoadGame_A2.ToString(), db_LoadGame_A1.ToString(), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+				DialogResult answer = MessageBox.Show(db_LoadGame_A2, db_LoadGame_A1, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 				if (answer == DialogResult.Yes)
 				{
 					ArrayList objArray = new ArrayList();
@@ -1235,8 +1235,8 @@ namespace Velvotec
             try
             {
                 Thread.Sleep(3000);
-                string machineName = Environment.MachineName.ToString();
-                string version = Application.ProductVersion.ToString();
+                string machineName = Environment.MachineName;
+                string version = Application.ProductVersion;
                 VelvotecNewVersion version_check = new VelvotecNewVersion();
                 string check_version = version_check.CheckVersion(version, machineName).ToString();
                 if (new Version(check_version) > new Version(version))
@@ -1269,7 +1269,7 @@ namespace Velvotec
 		}
         internal void newGameToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (MessageBox.Show(db_Restart_A2.ToString(), db_Restart_A1.ToString(), MessageBoxButtons.YesNo) == DialogResult.Yes)
+            if (MessageBox.Show(db_Restart_A2, db_Restart_A1, MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
                 round = 1;
                 state = 0;
@@ -1282,11 +1282,11 @@ namespace Velvotec
         #region Read/Write INI
         internal void ReadFromIni()
         {
-            string DIR = _UserAppDataFolder.ToString() + "\\" + _ApplicationName.ToString();
+            string DIR = _UserAppDataFolder + "\\" + _ApplicationName;
             IniFile myIni = new IniFile(DIR + "\\cards.ini");
-            if (!Directory.Exists(DIR.ToString()))
+            if (!Directory.Exists(DIR))
             {
-                Directory.CreateDirectory(DIR.ToString());
+                Directory.CreateDirectory(DIR);
             }
             if (File.Exists(DIR + "\\cards.ini"))
             {
@@ -1308,11 +1308,11 @@ namespace Velvotec
 
         internal void WriteToIni()
         {
-            string DIR = _UserAppDataFolder.ToString() + "\\" + _ApplicationName.ToString();
+            string DIR = _UserAppDataFolder + "\\" + _ApplicationName;
             IniFile myIni = new IniFile(DIR + "\\cards.ini");
-            if (!Directory.Exists(DIR.ToString()))
+            if (!Directory.Exists(DIR))
             {
-                Directory.CreateDirectory(DIR.ToString());
+                Directory.CreateDirectory(DIR);
                 myIni.IniWriteValue("Players", "P0", "West");
                 myIni.IniWriteValue("Players", "P1", "North");
                 myIni.IniWriteValue("Players", "P2", "East");
@@ -1339,33 +1339,33 @@ namespace Velvotec
             switch (round)
             {
                 case 1:
-                    Dlg.Text = db_Score_A3.ToString();
-                    Dlg.SetInfo(db_Score_A3_Details.ToString());
+                    Dlg.Text = db_Score_A3;
+                    Dlg.SetInfo(db_Score_A3_Details);
                     Dlg.ShowDialog(this);
                     break;
                 case 2:
-                    Dlg.Text = db_Score_A4.ToString();
-                    Dlg.SetInfo(db_Score_A4_Details.ToString());
+                    Dlg.Text = db_Score_A4;
+                    Dlg.SetInfo(db_Score_A4_Details);
                     Dlg.ShowDialog(this);
                     break;
                 case 3:
-                    Dlg.Text = db_Score_A5.ToString();
-                    Dlg.SetInfo(db_Score_A5_Details.ToString());
+                    Dlg.Text = db_Score_A5;
+                    Dlg.SetInfo(db_Score_A5_Details);
                     Dlg.ShowDialog(this);
                     break;
                 case 4:
-                    Dlg.Text = db_Score_A6.ToString();
-                    Dlg.SetInfo(db_Score_A6_Details.ToString());
+                    Dlg.Text = db_Score_A6;
+                    Dlg.SetInfo(db_Score_A6_Details);
                     Dlg.ShowDialog(this);
                     break;
                 case 5:
-                    Dlg.Text = db_Score_A7.ToString();
-                    Dlg.SetInfo(db_Score_A7_Details.ToString());
+                    Dlg.Text = db_Score_A7;
+                    Dlg.SetInfo(db_Score_A7_Details);
                     Dlg.ShowDialog(this);
                     break;
                 case 6:
-                    Dlg.Text = db_Score_A8.ToString();
-                    Dlg.SetInfo(db_Score_A8_Details.ToString());
+                    Dlg.Text = db_Score_A8;
+                    Dlg.SetInfo(db_Score_A8_Details);
                     Dlg.ShowDialog(this);
                     break;
             }
@@ -1374,16 +1374,16 @@ namespace Velvotec
         private void changeAppearanceToolStripMenuItem_Click(object sender, EventArgs e)
         {
             frmChangeAppearance dlg = new frmChangeAppearance();
-            dlg.btnCancel.Text = db_Button_Cancel.ToString();
-            dlg.btnOK.Text = db_Button_OK.ToString();
-            dlg.Text = db_ChangeAppearanceHeader.ToString();
-            dlg.label1.Text = db_SelectCardDeckText.ToString();
+            dlg.btnCancel.Text = db_Button_Cancel;
+            dlg.btnOK.Text = db_Button_OK;
+            dlg.Text = db_ChangeAppearanceHeader;
+            dlg.label1.Text = db_SelectCardDeckText;
             dlg.ShowDialog(this);
             if (dlg.DialogResult == DialogResult.OK)
             {
                 if (dlg.lstvCardDeck.SelectedItems.Count > 0)
                 {
-                    shoe.CardBack = Shoe.GetByName(dlg.lstvCardDeck.SelectedItems[0].Text.ToString());
+                    shoe.CardBack = Shoe.GetByName(dlg.lstvCardDeck.SelectedItems[0].Text);
                     this.Refresh();
                 }
             }
@@ -1392,26 +1392,26 @@ namespace Velvotec
         private void changeLanguageToolStripMenuItem_Click(object sender, EventArgs e)
         {
             frm_Languages dlg = new frm_Languages(_Lang);
-            dlg.btnCancel.Text = db_Button_Cancel.ToString();
-            dlg.btnOK.Text = db_Button_OK.ToString();
-            dlg.Text = db_LanguageHeader.ToString();
-            dlg.label1.Text = db_LanguageText.ToString();
-            if (!Directory.Exists(_AppLocation.ToString() + "//Lang"))
+            dlg.btnCancel.Text = db_Button_Cancel;
+            dlg.btnOK.Text = db_Button_OK;
+            dlg.Text = db_LanguageHeader;
+            dlg.label1.Text = db_LanguageText;
+            if (!Directory.Exists(_AppLocation + "//Lang"))
             {
-                Directory.CreateDirectory(_AppLocation.ToString() + "//Lang");
+                Directory.CreateDirectory(_AppLocation + "//Lang");
             }
             dlg.comboBox1.Items.Clear();
-            DirectoryInfo dirInfo = new DirectoryInfo(_AppLocation.ToString() + "//Lang");
+            DirectoryInfo dirInfo = new DirectoryInfo(_AppLocation + "//Lang");
             FileInfo[] Lang = dirInfo.GetFiles("*.ini");
             foreach (FileInfo file in Lang)
             {
                 dlg.comboBox1.Items.Add(file.Name.Substring(0,file.Name.Length-4));
             }
-            dlg.comboBox1.Text = _Lang.ToString();
+            dlg.comboBox1.Text = _Lang;
             dlg.ShowDialog(this);
             if (dlg.DialogResult == DialogResult.OK)
             {
-                _Lang = dlg.comboBox1.Text.ToString();
+                _Lang = dlg.comboBox1.Text;
                 // Update language
                 SetLanguage();
                 WriteToIni();
@@ -1420,7 +1420,7 @@ namespace Velvotec
 
         private void SetLanguage()
         {
-                if (!File.Exists(_AppLocation.ToString() + "\\Lang\\" + _Lang + ".ini"))
+                if (!File.Exists(_AppLocation + "\\Lang\\" + _Lang + ".ini"))
                 {
                     MessageBox.Show("Language file have been removed or is unreadable", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     _Lang = "English";
@@ -1428,7 +1428,7 @@ namespace Velvotec
                 else
                 {
                     #region New language code
-                    string DIR = _AppLocation.ToString() + "\\Lang";
+                    string DIR = _AppLocation + "\\Lang";
                     IniFile myIni = new IniFile(DIR + "\\" + _Lang + ".ini");
 
                     fileToolStripMenuItem.Text = myIni.IniReadValue("Menu", "A0");
@@ -1547,7 +1547,7 @@ namespace Velvotec
 
         private void playQuabalaToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (MessageBox.Show(db_Restart_A2.ToString(), db_Restart_A1.ToString(), MessageBoxButtons.YesNo) == DialogResult.Yes)
+            if (MessageBox.Show(db_Restart_A2, db_Restart_A1, MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
                 round = 6;
                 state = 0;
@@ -1561,7 +1561,7 @@ namespace Velvotec
 
         private void loadGameToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            DialogResult answer = MessageBox.Show(db_LoadGame_A2.ToString(), db_LoadGame_A1.ToString(), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+            DialogResult answer = MessageBox.Show(db_LoadGame_A2, db_LoadGame_A1, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
             if (answer == DialogResult.Yes)
             {
                 button1.Visible = false;
@@ -1589,7 +1589,7 @@ namespace Velvotec
                 }
                 else
                 {
-                    MessageBox.Show(db_NoSaved.ToString());
+                    MessageBox.Show(db_NoSaved);
                 }
             }
         }
@@ -1601,7 +1601,7 @@ namespace Velvotec
 
         private void saveGameToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            DialogResult answer = MessageBox.Show(db_CloseApp_A2.ToString(), db_CloseApp_A1.ToString(), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+            DialogResult answer = MessageBox.Show(db_CloseApp_A2, db_CloseApp_A1, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
             if (answer == DialogResult.Yes)
             {
                 ArrayList objArray = new ArrayList();
@@ -1621,17 +1621,17 @@ namespace Velvotec
         private void BackgroundToolStripMenuItem_Click(object sender, EventArgs e)
         {
             frm_ChangeBackground dlg = new frm_ChangeBackground();
-            dlg.btnCancel.Text = db_Button_Cancel.ToString();
-            dlg.btnOK.Text = db_Button_OK.ToString();
-            dlg.Text = db_ChangeBackgroundHeader.ToString();
-            dlg.label1.Text = db_SelectBackgroundText.ToString();
+            dlg.btnCancel.Text = db_Button_Cancel;
+            dlg.btnOK.Text = db_Button_OK;
+            dlg.Text = db_ChangeBackgroundHeader;
+            dlg.label1.Text = db_SelectBackgroundText;
             dlg.ShowDialog(this);
             
             if (dlg.DialogResult == DialogResult.OK)
             {
                 if (dlg.lstvBackground.SelectedItems.Count > 0)
                 {
-                    if (dlg.lstvBackground.SelectedItems[0].Text.ToString() == Background.Blank.ToString())
+                    if (dlg.lstvBackground.SelectedItems[0].Text == Background.Blank.ToString())
                     {
                         this.BackgroundImage = null;
                     }
@@ -1640,7 +1640,7 @@ namespace Velvotec
                         Background value;
                         for (value = Background.Background; value <= Background.Blank; ++value)
                         {
-                            if (value.ToString() == dlg.lstvBackground.SelectedItems[0].Text.ToString())
+                            if (value.ToString() == dlg.lstvBackground.SelectedItems[0].Text)
                             {
                                 break;
                             }
@@ -1691,8 +1691,8 @@ namespace Velvotec
         private void checkForUpdatesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Cursor.Current = Cursors.WaitCursor;
-            string machineName = Environment.MachineName.ToString();
-            string version = Application.ProductVersion.ToString();
+            string machineName = Environment.MachineName;
+            string version = Application.ProductVersion;
             try
             {
                 VelvotecNewVersion version_check = new VelvotecNewVersion();
@@ -1723,26 +1723,26 @@ namespace Velvotec
 
         private void menuGameSettingsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start("http://www.cardgame.example/09_9.aspx?type=rules&version=" + Application.ProductVersion.ToString() + "&game=singleplayer&lang="+_Lang.ToString());
+            System.Diagnostics.Process.Start("http://www.cardgame.example/09_9.aspx?type=rules&version=" + Application.ProductVersion + "&game=singleplayer&lang="+_Lang);
         }
 
         private void velvotecRulesToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start("http://www.cardgame.example/03.aspx?type=cardrules&version=" + Application.ProductVersion.ToString() + "&game=singleplayer&lang=" + _Lang.ToString());
+            System.Diagnostics.Process.Start("http://www.cardgame.example/03.aspx?type=cardrules&version=" + Application.ProductVersion + "&game=singleplayer&lang=" + _Lang);
         }
 
         private void playingVelvotecToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start("http://www.cardgame.example/09.aspx?type=menus&version=" + Application.ProductVersion.ToString() + "&game=singleplayer&lang=" + _Lang.ToString());
+            System.Diagnostics.Process.Start("http://www.cardgame.example/09.aspx?type=menus&version=" + Application.ProductVersion + "&game=singleplayer&lang=" + _Lang);
         }
 
         private void changeNameToolStripMenuItem_Click(object sender, EventArgs e)
         {
             frm_Name dlg = new frm_Name(1);
-			dlg.Text = db_Name_A1.ToString();
-			dlg.label1.Text = db_Name_A2.ToString();
-			dlg.btnQuit.Text = db_Button_Cancel.ToString();
-			dlg.btnOK.Text = db_Button_OK.ToString();
+			dlg.Text = db_Name_A1;
+			dlg.label1.Text = db_Name_A2;
+			dlg.btnQuit.Text = db_Button_Cancel;
+			dlg.btnOK.Text = db_Button_OK;
 			dlg.ShowDialog(this);
             this.Refresh();
         }
