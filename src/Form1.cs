@@ -28,7 +28,7 @@ namespace Velvotec
 		private System.Windows.Forms.ToolStripMenuItem aboutToolStripMenuItem;
 		private System.ComponentModel.IContainer components = null;
 		internal System.Windows.Forms.Timer timer1;
-		private System.Windows.Forms.Button button1;
+		private System.Windows.Forms.Button passButton;
 		private System.Windows.Forms.ToolStripMenuItem newGameToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem roundRulesToolStripMenuItem;
 		private System.Windows.Forms.ToolStripSeparator toolStripMenuItem5;
@@ -194,7 +194,7 @@ namespace Velvotec
 			this.checkForUpdatesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.aboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.timer1 = new System.Windows.Forms.Timer(this.components);
-			this.button1 = new System.Windows.Forms.Button();
+			this.passButton = new System.Windows.Forms.Button();
 			this.changeNameToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.menuStrip1.SuspendLayout();
 			this.SuspendLayout();
@@ -370,13 +370,13 @@ namespace Velvotec
 			// 
 			this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
 			// 
-			// button1
+			// passButton
 			// 
-			this.button1.BackColor = System.Drawing.Color.Gray;
-			resources.ApplyResources(this.button1, "button1");
-			this.button1.Name = "button1";
-			this.button1.UseVisualStyleBackColor = false;
-			this.button1.Click += new System.EventHandler(this.button1_Click);
+			this.passButton.BackColor = System.Drawing.Color.Gray;
+			resources.ApplyResources(this.passButton, "passButton");
+			this.passButton.Name = "passButton";
+			this.passButton.UseVisualStyleBackColor = false;
+			this.passButton.Click += new System.EventHandler(this.passButton_Click);
 			// 
 			// changeNameToolStripMenuItem
 			// 
@@ -389,7 +389,7 @@ namespace Velvotec
 			resources.ApplyResources(this, "$this");
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.BackColor = System.Drawing.Color.Green;
-			this.Controls.Add(this.button1);
+			this.Controls.Add(this.passButton);
 			this.Controls.Add(this.menuStrip1);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 			this.MainMenuStrip = this.menuStrip1;
@@ -747,14 +747,14 @@ namespace Velvotec
 
 		private void z2_9()
 		{
-			button1.Visible = false;
+			passButton.Visible = false;
 		}
 
 		private void Z2_8()
 		{
-			if(!button1.Visible)
+			if(!passButton.Visible)
 			{
-				button1.Visible = true;
+				passButton.Visible = true;
 				players[3].Score[5]++;
 				players[3].Score[6]++;
 			}
@@ -1257,9 +1257,9 @@ namespace Velvotec
             {
             }
         }
-        private void button1_Click(object sender, EventArgs e)
+        private void passButton_Click(object sender, EventArgs e)
         {
-            button1.Visible = false;
+            passButton.Visible = false;
             A2((int)TimerState.BUTTONPUSHED);
         }
 
@@ -1273,7 +1273,7 @@ namespace Velvotec
             {
                 round = 1;
                 state = 0;
-                button1.Visible = false;
+                passButton.Visible = false;
                 InitializePlayers(4);
                 ReadFromIni();
                 StartRound(1);
@@ -1478,7 +1478,7 @@ namespace Velvotec
                     db_Upgrade_NewVersion = myIni.IniReadValue("A3", "B1");
                     db_Upgrade_CurrentVersion = myIni.IniReadValue("A3", "B2");
                     db_NoSaved = myIni.IniReadValue("A3", "B3");
-					button1.Text = myIni.IniReadValue("A3", "B4");
+					passButton.Text = myIni.IniReadValue("A3", "B4");
 					db_PassMessage = myIni.IniReadValue("A3", "B5");
                     
                     //Dialogs
@@ -1551,7 +1551,7 @@ namespace Velvotec
             {
                 round = 6;
                 state = 0;
-                button1.Visible = false;
+                passButton.Visible = false;
                 InitializePlayers(4);
                 ReadFromIni();
                 StartRound(6);
@@ -1564,7 +1564,7 @@ namespace Velvotec
             DialogResult answer = MessageBox.Show(db_LoadGame_A2, db_LoadGame_A1, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
             if (answer == DialogResult.Yes)
             {
-                button1.Visible = false;
+                passButton.Visible = false;
                 ArrayList objArray = new ArrayList();
                 BinaryFormatter formatter = new BinaryFormatter();
                 if (File.Exists(_AppLocation + "\\" + players[3].name + ".dat"))
