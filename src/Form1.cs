@@ -407,7 +407,7 @@ namespace Velvotec
 		}
 		#endregion
 
-		#region Line1
+		#region Actions and conditions
 		private void Z5()
 		{
 			desk = new Desk15();
@@ -745,7 +745,7 @@ namespace Velvotec
 			return result;
 		}
 
-		private void z2_9()
+		private void Z2_9()
 		{
 			passButton.Visible = false;
 		}
@@ -836,7 +836,7 @@ namespace Velvotec
 				case 6: // Do you have a 7 of Clubs ?
 					if(e == (int)TimerState.BUTTONPUSHED)
 					{
-						z2_9();
+						Z2_9();
 						state = 5;
 					}
 					break;
