@@ -59,6 +59,8 @@ namespace Velvotec
         private void SaveExit(object sender, EventArgs e)
         {
             Program.form1.exitToolStripMenuItem_Click(sender, e);
+            if (Program.form1.IsDisposed)
+                Environment.Exit(0); // Application.Exit in a modal dialog ends only its loop under Mono
         }
 
         private void ExitGame(object sender, EventArgs e)
